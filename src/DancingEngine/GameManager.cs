@@ -294,6 +294,12 @@ namespace DancingEngine
 				yield return new WaitForSeconds(gameplayLevels[Level - 1].GetComponent<Level>().duration.sequence2Duration);
 				ChangeSequence();
 			}
+			else if(DanceSequence == 3)
+			{
+				print("Dance seq count down started of " + DanceSequence);
+				yield return new WaitForSeconds(gameplayLevels[Level - 1].GetComponent<Level>().duration.sequence3Duration);
+				ChangeSequence();
+			}
 		}
 		
 		
@@ -618,6 +624,7 @@ namespace DancingEngine
 					danceControlUI[2].SetActive(true);
 					
 					InitializeDanceMode3();
+					StartCoroutine(SequenceCountDown());
 					DanceSequence++;
 					return;
 				}
