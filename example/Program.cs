@@ -36,7 +36,7 @@ public static class Program
     // A UI button: the public method of that name on a component of an active object.
     static void Press(string method, string arg)
     {
-        foreach (var c in GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components))
+        foreach (var c in GameObject.Active())
         {
             MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (m == null) continue;

@@ -66,8 +66,7 @@ namespace UnityEngine
         // Colliders on active objects whose position lies within the radius.
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>())
-                .Where(c => Vector3.Distance(c.transform.position, position) <= radius).ToArray();
+            return GameObject.Active().OfType<Collider>().Where(c => Vector3.Distance(c.transform.position, position) <= radius).ToArray();
         }
     }
 

@@ -36,7 +36,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(System.Type type)
         {
-            return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+            return GameObject.Active().FirstOrDefault(type.IsInstanceOfType);
         }
     }
 
@@ -79,6 +79,9 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+
+        // The components of every active object, in creation order.
+        internal static IEnumerable<Component> Active() { return all.Where(g => g.activeInHierarchy).SelectMany(g => g.components); }
 
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 
