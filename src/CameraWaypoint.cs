@@ -48,6 +48,8 @@ public class CameraWaypoint : MonoBehaviour
     public void StartMoveOnWayPoint(int wayPointNumber)
     {
         this.wayPointNumber = wayPointNumber;
+        counter = 0;
+        enabled = true;
         currentTarget = camWaypoint[wayPointNumber].transform.GetChild(0);
         maxCount = camWaypoint[wayPointNumber].transform.childCount;
     }

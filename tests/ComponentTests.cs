@@ -33,6 +33,13 @@ public class SceneComponentTests
 		Assert.InRange(stopping.transform.position.z, 9f, 10f);
 		Assert.True(looping.enabled);
 		Assert.True(looping.transform.position.z < 7);
+		// A new path starts from its first waypoint, even after the last one stopped the camera.
+		stopping.StartMoveOnWayPoint(0);
+		Host.Run(0.25f);
+		Assert.True(stopping.transform.position.z < 9);
+		Host.Run(2);
+		Assert.False(stopping.enabled);
+		Assert.InRange(stopping.transform.position.z, 9f, 10f);
 	}
 
 	[Fact]
