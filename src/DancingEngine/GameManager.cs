@@ -702,14 +702,12 @@ namespace DancingEngine
 			newCombo = new int[comboLimit];
 			
 			int count = 100;
-			int num;
 			
 			for(int i = 0 ; i < comboLimit ; i++)
 			{
-				num = comboNum / count;
+				newCombo[i] = comboNum / count;
 				comboNum = comboNum % count;
 				count = count / 10;
-				newCombo[i] = num; 
 			}
 			
 			for(int i = 0 ; i < comboLimit ; i++)
@@ -797,22 +795,17 @@ namespace DancingEngine
 		private string GetRandomComment()
 		{
 			int rand = Random.Range(0 , 3);
-			string com = string.Empty;
 			
 			switch(rand)
 			{
 			case 0 :
-				com = "NICE";
-				return com;
+				return "NICE";
 			case 1 :
-				com = "AWESOME";
-				return com;
+				return "AWESOME";
 			case 2 :
-				com = "AMAZING";
-				return com;
+				return "AMAZING";
 			default :
-				com = "NICE";
-				return com;
+				return "NICE";
 			}
 		}
 		
