@@ -21,8 +21,8 @@ namespace UnityStandardAssets.Effects
             foreach (ParticleSystem ps in m_Systems)
             {
                 // Only emission stops; particles already alive finish their lifetime.
-                var main = ps.emission;
-                main.enabled = false;
+                var emission = ps.emission;
+                emission.enabled = false;
             }
         }
     }
